@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace ClientLauncher.Views;
+
+public partial class CharacterSelectView : UserControl
+{
+    public CharacterSelectView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace ClientLauncher.Views;
+
+public partial class PlayView : UserControl
+{
+    public PlayView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+
+public class Notice
+{
+    public DateTime LastUpdate;
+    public string Title = string.Empty, Message = string.Empty;
+
+    public Notice() { }
+
+    /// <summary>
+    /// LastUpdate is not serialized; it keeps its default after loading.
+    /// </summary>
+    public Notice(BinaryReader reader)
+    {
+        Title = reader.ReadString();
+        Message = reader.ReadString();
+    }
+
+    public void Save(BinaryWriter writer)
+    {
+        writer.Write(Title);
+        writer.Write(Message);
+    }
+}

@@ -1,0 +1,43 @@
+/// <summary>
+/// Byte-backed with None explicitly 0, so a default value shows no effect. Later members number
+/// implicitly from their position, so insert only at the end to keep existing numeric values.
+/// </summary>
+public enum SpellEffect : byte
+{
+    None = 0,
+    FatalSword,
+    Teleport,
+    Healing,
+    RedMoonEvil,
+    TwinDrakeBlade,
+    MagicShieldUp,
+    MagicShieldDown,
+    GreatFoxSpirit,
+    Entrapment,
+    Reflect,
+    Critical,
+    Mine,
+    ElementalBarrierUp,
+    ElementalBarrierDown,
+    DelayedExplosion,
+    MPEater,
+    Hemorrhage,
+    Bleeding,
+    AwakeningSuccess,
+    AwakeningFail,
+    AwakeningMiss,
+    AwakeningHit,
+    StormEscape,
+    TurtleKing,
+    Behemoth,
+    Stunned,
+    IcePillar,
+    KingGuard,
+    KingGuard2,
+    DeathCrawlerBreath,
+    FlamingMutantWeb,
+    FurbolgWarriorCritical,
+    Tester,
+    MoonMist,
+    GhoulKingMineLink,
+}
