@@ -40,8 +40,3 @@ public sealed class UiGridLayoutResult
     public int Height { get; }
     public IReadOnlyList<UiGridCellLayout> Cells { get; }
 }
-
-/// <summary>
-/// X and Y are offsets from the grid's top-left corner, padding and header included.
-/// </summary>
-public readonly record struct UiGridCellLayout(int Index, int X, int Y, int Width, int Height);

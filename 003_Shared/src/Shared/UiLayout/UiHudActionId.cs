@@ -6,6 +6,7 @@ namespace Shared.UiLayout;
 /// </summary>
 public enum UiHudActionId
 {
+    None = -1,
     Inventory,
     Character,
     Skills,

@@ -6,9 +6,14 @@ namespace Shared.UiLayout;
 /// <summary>
 /// Root of the saved layout JSON; unknown properties are kept in ExtensionData so they survive a
 /// round trip.
+/// Every section starts non-null, but a deserialised document can
+/// still carry nulls, so the validator re-creates any missing section before reading it.
 /// </summary>
 public sealed class UiLayoutDocument
 {
+    /// <summary>
+    /// The validator overwrites this with 1 on every pass, whatever was loaded.
+    /// </summary>
     public int SchemaVersion { get; set; } = 1;
     public UiLayoutMetadata Metadata { get; set; } = new();
     public UiTheme Theme { get; set; } = new();
@@ -26,6 +31,9 @@ public sealed class UiLayoutDocument
     public Dictionary<string, JsonElement>? ExtensionData { get; set; }
 }
 
+/// <summary>
+/// Descriptive data. Text fields are trimmed and cut to 80 characters, or 40 for Client.
+/// </summary>
 public sealed class UiLayoutMetadata
 {
     public string Name { get; set; } = "Default DesktopGL Layout";
@@ -35,12 +43,19 @@ public sealed class UiLayoutMetadata
     /// </summary>
     public DateTimeOffset CreatedUtc { get; set; } = DateTimeOffset.UtcNow;
     public string Client { get; set; } = "DesktopGL";
+    /// <summary>
+    /// Clamped to 320..16384 wide and 240..16384 high.
+    /// </summary>
     public UiSize SourceResolution { get; set; } = new(1366, 768);
 
     [JsonExtensionData]
     public Dictionary<string, JsonElement>? ExtensionData { get; set; }
 }
 
+/// <summary>
+/// Hue fields are degrees, 0..359. Alpha fields are 0..255. Scale is kept within 0.5..2 and dialog
+/// opacity within 0.2..1.
+/// </summary>
 public sealed class UiTheme
 {
     public float GlobalScale { get; set; } = 1.0f;
@@ -61,6 +76,8 @@ public sealed class UiTheme
 
 /// <summary>
 /// Id is empty by default, so callers must set it before a dialog can be looked up.
+/// A saved dialog window. An entry with a blank Id is dropped. Anchor, Dock and ResizeMode must be
+/// lower-case tokens from fixed sets, or they fall back to their defaults.
 /// </summary>
 public sealed class UiDialogLayout
 {
@@ -83,6 +100,7 @@ public sealed class UiDialogLayout
     public int ZOrder { get; set; }
     /// <summary>
     /// Per-dialog options are kept as raw JSON, so each dialog type parses only its own keys.
+    /// Null becomes an empty map.
     /// </summary>
     public Dictionary<string, JsonElement> Options { get; set; } = new();
 
@@ -97,6 +115,9 @@ public sealed class UiDialogLayout
 public sealed class UiInventoryLayout
 {
     public int VisibleSlots { get; set; } = 60;
+    /// <summary>
+    /// Kept within MinColumns..MaxColumns, which are themselves within 1..30.
+    /// </summary>
     public int Columns { get; set; } = 8;
     public int MinColumns { get; set; } = 3;
     public int MaxColumns { get; set; } = 15;
@@ -116,6 +137,10 @@ public sealed class UiPlayerGaugeLayout
     /// Both are nullable; null means no style choice was saved.
     /// </summary>
     public string? SelectedStyle { get; set; }
+    /// <summary>
+    /// The validator drops unknown or repeated names and always re-adds all three known styles.
+    /// Editing this list cannot remove a style.
+    /// </summary>
     public List<string>? AvailableStyles { get; set; }
 
     [JsonExtensionData]
@@ -125,16 +150,25 @@ public sealed class UiPlayerGaugeLayout
 /// <summary>
 /// Not sealed, and the derived bars add fields, yet Widgets stores this base type, so only base
 /// fields round-trip there.
+/// Position of one HUD widget, keyed by id in UiHudLayout.Widgets. X and Y are kept within the
+/// screen size minus 24 in each direction.
 /// </summary>
 public class UiHudWidgetLayout
 {
     public int X { get; set; }
     public int Y { get; set; }
+    /// <summary>
+    /// The three Layout* counts may be 0. They are clamped to 0..24, 0..8 and 0..64.
+    /// </summary>
     public int LayoutColumns { get; set; }
     public int LayoutRows { get; set; }
     public int LayoutSlotSize { get; set; }
     public UiHudAnchor Anchor { get; set; } = UiHudAnchor.TopLeft;
     public float Scale { get; set; } = 1.0f;
+    /// <summary>
+    /// A zero or negative value is read as 1 before clamping to 0.25..1, so a saved 0 never hides
+    /// the widget.
+    /// </summary>
     public float Opacity { get; set; } = 1.0f;
     public bool Visible { get; set; } = true;
 }
@@ -146,6 +180,8 @@ public sealed class UiHudActionSlot
 
 /// <summary>
 /// One entry per assigned slot, keyed by bar and slot index; empty slots use None.
+/// Places an action on a bar by index. BarIndex and SlotIndex are clamped to existing bars, and
+/// each BarIndex:SlotIndex pair is kept once.
 /// </summary>
 public sealed class UiHudActionBarSlot
 {
@@ -156,19 +192,35 @@ public sealed class UiHudActionBarSlot
 
 public sealed class UiHudActionBarButton
 {
+    /// <summary>
+    /// Zero-based, clamped to 0..SlotCount-1 of the owning bar. Two buttons with the same index
+    /// keep only the later one.
+    /// </summary>
     public int SlotIndex { get; set; }
     public UiHudActionId Action { get; set; } = UiHudActionId.None;
 }
 
+/// <summary>
+/// An action bar. Id must be unique across bars, ignoring case. Buttons may number at most
+/// SlotCount.
+/// </summary>
 public sealed class UiHudActionBarLayout : UiHudWidgetLayout
 {
     public string Id { get; set; } = string.Empty;
     public string Label { get; set; } = "Action Bar";
+    /// <summary>
+    /// Kept within 1..20. Columns is then kept within 1..SlotCount, so Columns never exceeds
+    /// SlotCount.
+    /// </summary>
     public int SlotCount { get; set; } = 8;
     public int Columns { get; set; } = 8;
     public List<UiHudActionBarButton> Buttons { get; set; } = new();
 }
 
+/// <summary>
+/// A free-standing stat bar. Thickness defaults to Height when zero. Label, if blank, comes from
+/// Kind.
+/// </summary>
 public sealed class UiHudStatBarLayout : UiHudWidgetLayout
 {
     public string Id { get; set; } = string.Empty;
@@ -199,9 +251,13 @@ public sealed class UiHudDiamondLayout
     public bool ShowClassMark { get; set; }
     /// <summary>
     /// Matches the nine default buttons, one per diamond slot, centre included.
+    /// The validator accepts only 5 or 9. Values 6 to 8 drop to 5.
     /// </summary>
     public int ButtonCount { get; set; } = 9;
     public int Size { get; set; } = 132;
+    /// <summary>
+    /// Clamped to 1..3. Zero or a negative value becomes 3.
+    /// </summary>
     public int SpellbookRows { get; set; } = 3;
     /// <summary>
     /// Four channel values; their order is set by whoever reads them.
@@ -212,6 +268,10 @@ public sealed class UiHudDiamondLayout
     /// </summary>
     public List<UiHudDiamondButton> Buttons { get; set; } = DefaultButtons();
 
+    /// <summary>
+    /// Returns a new list on each call, so callers may add to it or edit it without touching
+    /// another layout's buttons. The validator copies missing slots from this set.
+    /// </summary>
     public static List<UiHudDiamondButton> DefaultButtons()
     {
         return new List<UiHudDiamondButton>
@@ -229,6 +289,10 @@ public sealed class UiHudDiamondLayout
     }
 }
 
+/// <summary>
+/// A globe or bar gauge for one vital. With the "split" style, width, height and thickness are tied
+/// together by a fixed ratio when validated.
+/// </summary>
 public sealed class UiHudVitalGaugeLayout
 {
     public string Type { get; set; } = "globe";
@@ -236,6 +300,9 @@ public sealed class UiHudVitalGaugeLayout
     public int Width { get; set; } = 86;
     public int Height { get; set; } = 86;
     public int Thickness { get; set; } = 12;
+    /// <summary>
+    /// Colours in this file are four ints, ARGB, each 0..255. Any other length is replaced.
+    /// </summary>
     public int[]? Colour { get; set; }
 
     [JsonExtensionData]
@@ -246,6 +313,9 @@ public sealed class UiHudLayout
 {
     public int Version { get; set; } = 1;
     public bool EditMode { get; set; }
+    /// <summary>
+    /// The validator turns zero or a negative value into 16, then clamps to 4..64.
+    /// </summary>
     public int GridSize { get; set; } = 16;
     public bool SnapToGrid { get; set; } = true;
     public bool SnapToEdges { get; set; } = true;

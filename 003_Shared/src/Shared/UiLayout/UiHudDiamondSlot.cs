@@ -1,0 +1,14 @@
+namespace Shared.UiLayout;
+
+public enum UiHudDiamondSlot
+{
+    Top,
+    TopRight,
+    Right,
+    BottomRight,
+    Bottom,
+    BottomLeft,
+    Left,
+    TopLeft,
+    Center,
+}
