@@ -149,6 +149,7 @@ public sealed class LauncherSettings
         settings.PakManifestUrl = ini.ReadString("Launcher", "PakManifestUrl", settings.PakManifestUrl);
         settings.ClientManifestUrl = ini.ReadString("Launcher", "ClientManifestUrl", settings.ClientManifestUrl);
         settings.ConcurrentDownloads = ini.ReadInt32("Launcher", "ConcurrentDownloads", settings.ConcurrentDownloads);
+        settings.ClientRoot = ini.ReadString("Launcher", "ClientRoot", settings.ClientRoot);
         settings.Normalize();
         return settings;
     }
@@ -192,6 +193,7 @@ public sealed class LauncherSettings
         ini.Write("Launcher", "PakManifestUrl", PakManifestUrl);
         ini.Write("Launcher", "ClientManifestUrl", ClientManifestUrl);
         ini.Write("Launcher", "ConcurrentDownloads", ConcurrentDownloads);
+        ini.Write("Launcher", "ClientRoot", ClientRoot);
         ini.Save();
     }
 
