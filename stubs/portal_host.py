@@ -4,6 +4,7 @@
 Serves, on 127.0.0.1 and the port it is given:
   POST /launcher/login                {"accountId","password"} -> {"ok","message","characters":[...]}
   POST /launcher/characters/create    {"accountId","password","name","class","gender"} -> {"ok","message"}
+                                      (class is sent as an index and listed by name)
   POST /launcher/characters/delete    {"accountId","password","index","name"} -> {"ok","message"}
   GET  any file under the host folder; a manifest.json that is not on disk is built from the files
        beside it: {"files":[{"name","size","sha256"}]}
@@ -20,6 +21,7 @@ with open(sys.argv[2] if len(sys.argv) > 2 else os.path.join(HERE, "accounts.jso
     ACCOUNTS = json.load(f)
 ROOT = os.path.abspath(sys.argv[3] if len(sys.argv) > 3 else os.path.join(HERE, "host"))
 LOCK = threading.Lock()
+CLASSES = ["Warrior", "Wizard", "Taoist", "Assassin"]
 
 
 def manifest(folder):
@@ -62,7 +64,7 @@ def create(body):
     if any(c["name"].lower() == name.lower() for a in ACCOUNTS.values() for c in a["characters"]):
         return {"ok": False, "message": f"The name {name} is taken."}
     index = max((c["index"] for c in account["characters"]), default=0) + 1
-    account["characters"].append({"index": index, "name": name, "class": body.get("class", 0), "level": 1})
+    account["characters"].append({"index": index, "name": name, "class": CLASSES[body.get("class", 0) % len(CLASSES)], "level": 1})
     return {"ok": True, "message": f"{name} was created."}
 
 

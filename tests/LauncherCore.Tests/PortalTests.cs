@@ -7,14 +7,14 @@ public class PortalTests
     public async Task LoginSendsTheAccountAndReadsTheCharacters()
     {
         using var host = new TestHost((_, _) => TestHost.Json("""
-            {"ok":true,"message":"Welcome.","characters":[{"index":3,"name":"Aldric","class":1,"level":22}]}
+            {"ok":true,"message":"Welcome.","characters":[{"index":3,"name":"Aldric","class":"Wizard","level":22}]}
             """));
 
         PortalLoginResult login = await new PortalLauncherService(new LauncherSettings { PortalUrl = host.Url.TrimEnd('/') }).LoginAsync("tester", "secret");
 
         Assert.True(login.Ok);
         Assert.Equal("Welcome.", login.Message);
-        Assert.Equal(new LauncherCharacter(3, "Aldric", 1, 22), Assert.Single(login.Characters));
+        Assert.Equal(new LauncherCharacter(3, "Aldric", "Wizard", 22), Assert.Single(login.Characters));
         Assert.Equal("""/launcher/login {"accountId":"tester","password":"secret"}""", Assert.Single(host.Requests));
     }
 
@@ -37,7 +37,7 @@ public class PortalTests
         var portal = new PortalLauncherService(new LauncherSettings { PortalUrl = host.Url });
 
         PortalResult created = await portal.CreateCharacterAsync("tester", "secret", "Brea", 2, 1);
-        PortalResult deleted = await portal.DeleteCharacterAsync("tester", "secret", new LauncherCharacter(4, "Brea", 2, 1));
+        PortalResult deleted = await portal.DeleteCharacterAsync("tester", "secret", new LauncherCharacter(4, "Brea", "Taoist", 1));
 
         Assert.Equal((true, "done /launcher/characters/create"), (created.Ok, created.Message));
         Assert.Equal((true, "done /launcher/characters/delete"), (deleted.Ok, deleted.Message));
