@@ -8,7 +8,6 @@ namespace ClientLauncher.ViewModels;
 public sealed partial class PlayViewModel : ObservableObject
 {
 	private readonly LauncherSettings _settings;
-	private readonly bool _useTestConfig;
 	private readonly LoginViewModel _login;
 	private readonly CharacterSelectViewModel _characters;
 	private readonly Action<bool> _setBusy;
@@ -31,7 +30,6 @@ public sealed partial class PlayViewModel : ObservableObject
 		Action<string> setStatus)
 	{
 		_settings = settings;
-		_useTestConfig = useTestConfig;
 		_login = login;
 		_characters = characters;
 		_setBusy = setBusy;
