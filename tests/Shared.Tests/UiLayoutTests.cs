@@ -131,5 +131,6 @@ public class UiLayoutTests
         Assert.Equal((15, 1), (grid.Columns, grid.Rows));
         Assert.Equal(54, grid.Cells[0].Width);
         Assert.Equal(36, UiGridLayoutEngine.Compute(new UiGridLayoutRequest { Scale = float.NaN }).Cells[0].Width);
+        Assert.Equal(64, UiGridLayoutEngine.Compute(new UiGridLayoutRequest { MinColumns = 80 }).Columns);
     }
 }

@@ -66,7 +66,7 @@ public static class UiGridLayoutEngine
         {
             VisibleSlots = Math.Clamp(request.VisibleSlots, 1, 256),
             MinColumns = Math.Clamp(request.MinColumns, 1, 64),
-            MaxColumns = Math.Clamp(request.MaxColumns, Math.Max(1, request.MinColumns), 64),
+            MaxColumns = Math.Clamp(request.MaxColumns, Math.Clamp(request.MinColumns, 1, 64), 64),
             Columns = request.Columns,
             CellWidth = Scale(request.CellWidth, scale, 8, 192),
             CellHeight = Scale(request.CellHeight, scale, 8, 192),
