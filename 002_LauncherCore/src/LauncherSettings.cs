@@ -195,6 +195,11 @@ public sealed class LauncherSettings
         ini.Write("Launcher", "ConcurrentDownloads", ConcurrentDownloads);
         ini.Write("Launcher", "ClientRoot", ClientRoot);
         ini.Save();
+        if (!OperatingSystem.IsWindows())
+        {
+            // The file can hold the remembered password, so only its owner may read it.
+            File.SetUnixFileMode(ini.Path, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+        }
     }
 
     public void Normalize()

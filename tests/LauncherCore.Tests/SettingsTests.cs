@@ -30,6 +30,7 @@ public class SettingsTests
         Assert.Equal((1600, 900, true, 0.5f, 144, 4), (loaded.Resolution, loaded.ResolutionHeight, loaded.FSR, loaded.FSRSharpness, loaded.MaxFPS, loaded.ConcurrentDownloads));
         Assert.Equal(("http://127.0.0.1:8087/", settings.ClientRoot), (loaded.PortalUrl, loaded.ClientRoot));
         Assert.Contains("RMPassword=secret", File.ReadAllLines(LauncherSettings.TestConfigPath));
+        Assert.True(OperatingSystem.IsWindows() || File.GetUnixFileMode(LauncherSettings.TestConfigPath) == (UnixFileMode.UserRead | UnixFileMode.UserWrite));
     }
 
     [Fact]
