@@ -32,8 +32,8 @@ public sealed class GameLauncher
 
         var args = new List<string>
         {
-            "-skiplauncherui",
-            "-launcherticket", ticket
+            LauncherTicket.SkipLauncherUiArgumentName,
+            LauncherTicket.ArgumentName, ticket
         };
         AddArg(args, "-account", accountId);
         AddArg(args, "-password", password);

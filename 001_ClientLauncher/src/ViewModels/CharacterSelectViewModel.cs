@@ -149,16 +149,16 @@ public sealed partial class CharacterSelectViewModel : ObservableObject
 		var service = new PortalLauncherService(_settings);
 		// Signs in again only to fetch the updated character list. If that fails, its message
 		// replaces the create or delete message.
-		var login2 = await service.LoginAsync(login.LoggedInAccount, login.LoggedInPassword);
-		if (!login2.Ok)
+		var refreshed = await service.LoginAsync(login.LoggedInAccount, login.LoggedInPassword);
+		if (!refreshed.Ok)
 		{
-			_setStatus(login2.Message);
+			_setStatus(refreshed.Message);
 			return;
 		}
 
 		// The generated setter raises no change when the picked character equals the current one,
 		// so the selection is saved explicitly here.
-		SetCharacters(login2.Characters);
+		SetCharacters(refreshed.Characters);
 		SaveSelection();
 		_setStatus(fallback);
 	}
